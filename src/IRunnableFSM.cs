@@ -1,0 +1,5 @@
+public interface IRunnableFSM
+{
+    event OnFsmReturn fsmReturnedEvent;
+    void StartFSM();
+}

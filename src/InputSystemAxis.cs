@@ -1,0 +1,7 @@
+public enum InputSystemAxis
+{
+    LeftStickX,
+    LeftStickY,
+    RightStickX,
+    RightStickY
+}

@@ -1,0 +1,13 @@
+public enum InputSystemButton
+{
+    A,
+    B,
+    X,
+    Y,
+    Start,
+    Back,
+    UpArrow,
+    DownArrow,
+    LeftArrow,
+    RightArrow
+}
