@@ -1,15 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// Adding an Orc in the editor also adds an InputSystem.
+/// Adding an Orc in the editor also adds an AIInputComponent.
 /// </summary>
-[RequireComponent(typeof(InputSystem))]
+[RequireComponent(typeof(AIInputComponent))]
 public class Orc : MonoBehaviour
 {
-    private InputSystem m_InputComponent;
+    private InputComponent m_InputComponent;
 
     void Awake()
     {
-        m_InputComponent = GetComponent<InputSystem>();
+        m_InputComponent = GetComponent<InputComponent>();
     }
 }
