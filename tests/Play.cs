@@ -1,0 +1,92 @@
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Drives the game as the example does: its scenes, its frame loop and its typed commands.
+/// </summary>
+public static class Play
+{
+    public static void Run(params string[] i_Lines)
+    {
+        foreach (string line in i_Lines)
+        {
+            Assert.Equal("", Host.Run(line));
+        }
+    }
+
+    public static T Find<T>() where T : Object
+    {
+        return (T)Object.FindObjectOfType(typeof(T));
+    }
+
+    public static GameObject Named(string i_Name)
+    {
+        return GameObject.Find(i_Name);
+    }
+
+    public static object Get(object i_Target, string i_Field)
+    {
+        for (System.Type type = i_Target.GetType(); type != null; type = type.BaseType)
+        {
+            FieldInfo field = type.GetField(i_Field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            if (field != null)
+            {
+                return field.GetValue(i_Target);
+            }
+        }
+        throw new System.MissingFieldException(i_Field);
+    }
+
+    /// <summary>
+    /// The Bootstrap scene has run and the Game scene is loaded; the random sequence is the same
+    /// every run.
+    /// </summary>
+    public static void Boot()
+    {
+        UnityEngine.Random.InitState(1);
+        Host.Start();
+        Run("wait 0.1");
+    }
+
+    public static void ToSelection()
+    {
+        Boot();
+        Run("wait 2.1", "press 0 Start", "wait 0.1");
+    }
+
+    public static void Flick(int i_Pad, int i_Direction)
+    {
+        Run("stick " + i_Pad + " " + i_Direction + " 0", "wait 0.05", "stick " + i_Pad + " 0 0", "wait 0.6");
+    }
+
+    /// <summary>
+    /// Pad 0 a Nazgul, pads 2 and 3 the hobbits, the intro skipped with A: play has begun.
+    /// </summary>
+    public static GameController ToPlay()
+    {
+        ToSelection();
+        Flick(0, -1);
+        Flick(2, 1);
+        Flick(3, 1);
+        Run("press 0 A", "wait 0.1", "press 0 A", "wait 0.1");
+        return Find<GameController>();
+    }
+
+    /// <summary>
+    /// Puts a character somewhere, as a debugger would, and lets the physics see it.
+    /// </summary>
+    public static void Move(Component i_Character, float i_X, float i_Y)
+    {
+        i_Character.transform.position = new Vector3(i_X, i_Y, i_Y);
+        Run("wait 0.05");
+    }
+
+    public static string Screen()
+    {
+        return Host.Run("show");
+    }
+}
