@@ -114,11 +114,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object i_Message)
-        {
-            Console.WriteLine(i_Message);
-        }
-
         public static void LogError(object i_Message)
         {
             Console.Error.WriteLine(i_Message);

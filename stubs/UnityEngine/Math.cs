@@ -20,8 +20,6 @@ namespace UnityEngine
         public static Vector2 zero { get { return new Vector2(0f, 0f); } }
         public static Vector2 up { get { return new Vector2(0f, 1f); } }
         public static Vector2 down { get { return new Vector2(0f, -1f); } }
-        public static Vector2 left { get { return new Vector2(-1f, 0f); } }
-        public static Vector2 right { get { return new Vector2(1f, 0f); } }
 
         public float sqrMagnitude { get { return x * x + y * y; } }
         public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
@@ -52,7 +50,6 @@ namespace UnityEngine
 
         public static Vector2 operator +(Vector2 i_A, Vector2 i_B) { return new Vector2(i_A.x + i_B.x, i_A.y + i_B.y); }
         public static Vector2 operator -(Vector2 i_A, Vector2 i_B) { return new Vector2(i_A.x - i_B.x, i_A.y - i_B.y); }
-        public static Vector2 operator -(Vector2 i_A) { return new Vector2(-i_A.x, -i_A.y); }
         public static Vector2 operator *(Vector2 i_A, float i_D) { return new Vector2(i_A.x * i_D, i_A.y * i_D); }
         public static Vector2 operator *(float i_D, Vector2 i_A) { return i_A * i_D; }
         public static Vector2 operator /(Vector2 i_A, float i_D) { return new Vector2(i_A.x / i_D, i_A.y / i_D); }
@@ -95,7 +92,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 i_A, Vector3 i_B) { return new Vector3(i_A.x - i_B.x, i_A.y - i_B.y, i_A.z - i_B.z); }
         public static Vector3 operator *(Vector3 i_A, float i_D) { return new Vector3(i_A.x * i_D, i_A.y * i_D, i_A.z * i_D); }
         public static Vector3 operator *(float i_D, Vector3 i_A) { return i_A * i_D; }
-        public static Vector3 operator /(Vector3 i_A, float i_D) { return new Vector3(i_A.x / i_D, i_A.y / i_D, i_A.z / i_D); }
 
         public override string ToString()
         {
@@ -158,8 +154,6 @@ namespace UnityEngine
             m_Size = i_Size;
         }
 
-        public Vector3 center { get { return m_Center; } }
-        public Vector3 size { get { return m_Size; } }
         public Vector3 min { get { return m_Center - m_Size * 0.5f; } }
         public Vector3 max { get { return m_Center + m_Size * 0.5f; } }
     }

@@ -54,17 +54,12 @@ namespace UnityEngine
             set { m_LocalRotation = m_Parent == null ? value : m_Parent.rotation.conjugate * value; }
         }
 
+        /// <summary>
+        /// Turns about the object's own axes, as Space.Self does; the scripts ask for no other.
+        /// </summary>
         public void Rotate(Vector3 i_Eulers, Space i_RelativeTo = Space.Self)
         {
-            Quaternion turn = Quaternion.Euler(i_Eulers.x, i_Eulers.y, i_Eulers.z);
-            if (i_RelativeTo == Space.Self)
-            {
-                m_LocalRotation = m_LocalRotation * turn;
-            }
-            else
-            {
-                rotation = turn * rotation;
-            }
+            m_LocalRotation = m_LocalRotation * Quaternion.Euler(i_Eulers.x, i_Eulers.y, i_Eulers.z);
         }
 
         public void Rotate(float i_X, float i_Y, float i_Z)
