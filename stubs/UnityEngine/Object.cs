@@ -46,11 +46,11 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Destroys a GameObject, or the GameObject of a component, at the end of the frame.
+        /// Destroys a GameObject at the end of the frame; the scripts destroy no lone component.
         /// </summary>
         public static void Destroy(Object i_Object)
         {
-            GameObject gameObject = i_Object is Component component ? component.gameObject : i_Object as GameObject;
+            GameObject gameObject = (GameObject)i_Object;
             if (gameObject != null && !PlayerLoop.s_PendingDestroy.Contains(gameObject))
             {
                 PlayerLoop.s_PendingDestroy.Add(gameObject);
