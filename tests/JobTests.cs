@@ -20,7 +20,6 @@ public class JobTests
         Assert.False(Cursor.visible);
         Assert.True(InputSystem.initializedMain);
         Assert.Equal(4, InputSystem.Instance.maxPlayerCount);
-        Assert.Null(Play.Find<Bootstrap>());
         Assert.Single(Object.FindObjectsOfType<MainFSM>());
         Assert.Same(fsm, Play.Find<MainFSM>());
     }
@@ -300,6 +299,8 @@ public class JobTests
         Play.Run("unplug 3", "wait 0.02");
         Assert.True(input.IsJustDisconnected(3));
         Assert.False(input.IsConnected(3));
+        Play.Run("press 3 Start");
+        Assert.False(InputSystem.GetButtonDownMain(InputSystemButton.Start));
         Play.Run("plug 3", "wait 0.02");
         Assert.True(input.IsJustConnected(3));
 

@@ -64,11 +64,13 @@ public static class Play
     }
 
     /// <summary>
-    /// Pad 0 a Nazgul, pads 2 and 3 the hobbits, the intro skipped with A: play has begun.
+    /// Pad 0 a Nazgul, pads 2 and 3 the hobbits, the intro skipped with A: play has begun. The
+    /// setup, if any, changes the scene's controller before the round starts.
     /// </summary>
-    public static GameController ToPlay()
+    public static GameController ToPlay(System.Action<GameController> i_Setup = null)
     {
         ToSelection();
+        i_Setup?.Invoke(Find<GameController>());
         Flick(0, -1);
         Flick(2, 1);
         Flick(3, 1);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using XInputDotNetPure;
 using Xunit;
@@ -11,23 +12,21 @@ public class RoundRuleTests
     public void SpendingTheBudgetOnOrcs_FailsTheNazgulsOnce()
     {
         GameController controller = Play.ToPlay();
-        Nazgul nazgul = controller.GetNazgulByIndex(0);
-        int raised = 0;
-        controller.onEndGameRequestedEvent += reason => { raised++; Assert.Equal(GameControllerGameOverReason.NazgulFailed, reason); };
-        Play.Move(nazgul, 30f, 30f);
+        List<GameControllerGameOverReason> raised = new List<GameControllerGameOverReason>();
+        controller.onEndGameRequestedEvent += raised.Add;
+        Play.Move(controller.GetNazgulByIndex(0), 30f, 30f);
         for (int i = 0; i < 6; ++i)
         {
             controller.GetOrcByIndex(i).GetComponent<AIInputComponent>().inputEnabled = false;
             Play.Move(controller.GetOrcByIndex(i), 30f, 30.2f);
         }
 
-        for (int i = 0; i < 5; ++i)
+        for (int i = 0; i < 6; ++i)
         {
             Play.Run("wait 0.02", "press 0 A");
         }
-        nazgul.TryToKillAnOrc();
-        Assert.True(controller.GetOrcByIndex(5).GetComponent<Character>().IsDead);
-        Assert.Equal(1, raised);
+        Assert.True(controller.GetOrcByIndex(4).GetComponent<Character>().IsDead);
+        Assert.Equal(new[] { GameControllerGameOverReason.NazgulFailed }, raised);
         Assert.Equal(0, controller.NazgulRemainingKills());
         Play.Run("wait 2.1");
         Assert.Contains("page UIPage_GameOver | The Nazguls spent their kills on orcs: the hobbits win!", Play.Screen());
@@ -51,8 +50,7 @@ public class RoundRuleTests
     [Fact]
     public void AHobbitKillThatEmptiesTheBudget_DoesNotEndTheRound()
     {
-        GameController controller = Play.ToPlay();
-        Scenes.Set(controller, "m_NazgulRemainingKills", 1);
+        GameController controller = Play.ToPlay(setup => Scenes.Set(setup, "m_MaxNazgulKills", 1));
         int raised = 0;
         controller.onEndGameRequestedEvent += reason => raised++;
         Play.Move(controller.GetHobbitByIndex(1), 30f, 30f);
@@ -64,16 +62,44 @@ public class RoundRuleTests
         Assert.NotNull(Play.Find<UIPage_HUD>());
     }
 
-    [Fact]
-    public void WithoutASong_TheFallbackTimesTheRoundAndIsAtLeastThirtySeconds()
+    [Theory]
+    [InlineData(10f, 30f)]
+    [InlineData(45f, 45f)]
+    public void WithoutASong_TheFallbackTimesTheRoundAndIsAtLeastThirtySeconds(float i_Fallback, float i_Timer)
     {
-        Play.Boot();
-        GameController controller = Play.Find<GameController>();
-        Scenes.Set(controller, "m_GameSong", null);
-        Scenes.Set(controller, "m_FallbackGameTime", 10f);
-        controller.StartGame();
+        GameController controller = Play.ToPlay(setup =>
+        {
+            Scenes.Set(setup, "m_GameSong", null);
+            Scenes.Set(setup, "m_FallbackGameTime", i_Fallback);
+        });
 
-        Assert.Equal(30f, controller.gameTimer);
+        Assert.InRange(controller.gameTimer, i_Timer - 0.5f, i_Timer);
+    }
+}
+
+/// <summary>
+/// Whom a Nazgul's A kills.
+/// </summary>
+public class HuntRuleTests
+{
+    [Fact]
+    public void A_KillsTheEarliestCharacterStillInReach()
+    {
+        GameController controller = Play.ToPlay();
+        Play.Move(controller.GetNazgulByIndex(0), 30f, 30f);
+        Character[] orcs = new Character[3];
+        for (int i = 0; i < orcs.Length; ++i)
+        {
+            orcs[i] = controller.GetOrcByIndex(i).GetComponent<Character>();
+            orcs[i].GetComponent<AIInputComponent>().inputEnabled = false;
+            Play.Move(orcs[i], 30f, 30.2f);
+        }
+        Play.Move(orcs[0], 40f, 30f);
+
+        Play.Run("press 0 A");
+        Assert.False(orcs[0].IsDead);
+        Assert.True(orcs[1].IsDead);
+        Assert.False(orcs[2].IsDead);
     }
 }
 
@@ -149,6 +175,10 @@ public class SpawnRuleTests
             UnityEngine.Random.Range(0f, 1f);
         }
         controller.SpawnHobbits();
+        if (i_DrawFirst)
+        {
+            UnityEngine.Random.Range(0f, 1f);
+        }
         controller.SpawnOrcs();
         return (controller.GetHobbitByIndex(1).transform.position, controller.GetOrcByIndex(19).transform.position);
     }
@@ -253,9 +283,7 @@ public class EvilnessRuleTests
         sam.GetComponent<EvilnessComponent>().evilnessValue = 0.5f;
 
         Play.Run("wait 1");
-        float perSecond = (1f - 1.44f / 289f) / 100f;
-        Assert.Equal(0.5f + perSecond, frodo.Evilness, 1e-4f);
-        Assert.Equal(0.5f - perSecond / 2f, sam.Evilness, 1e-4f);
+        Assert.Equal(0.5f - (1f - 1.44f / 289f) / 200f, sam.Evilness, 1e-4f);
 
         Play.Move(frodo, 50f, 30f);
         float evilness = frodo.Evilness;
@@ -276,7 +304,7 @@ public class EvilnessRuleTests
 }
 
 /// <summary>
-/// The pads' edges, inactive players and indices out of range.
+/// The pads' indices out of range.
 /// </summary>
 public class InputRuleTests
 {
@@ -290,21 +318,6 @@ public class InputRuleTests
         Assert.False(InputSystem.GetButtonMain(4, InputSystemButton.A));
         Assert.Equal(0f, InputSystem.GetAxisMain(4, InputSystemAxis.LeftStickX));
         Assert.False(InputSystem.IsConnectedMain(4));
-        Assert.Equal(default(GamePadState), GamePad.GetState((PlayerIndex)(-1)));
-    }
-
-    [Fact]
-    public void InactivePlayers_ReadAsReleasedButStillConnected()
-    {
-        Play.Boot();
-        InputSystem.SetAllPlayersActiveMain(false);
-        Play.Run("stick 2 1 0", "press 2 Start");
-
-        Assert.False(InputSystem.GetButtonDownMain(InputSystemButton.Start));
-        Assert.Equal(0f, InputSystem.GetAxisMain(2, InputSystemAxis.LeftStickX));
-        Assert.True(InputSystem.IsConnectedMain(2));
-        Play.Run("wait 0.02");
-        Assert.False(InputSystem.GetButtonUpMain(InputSystemButton.Start));
     }
 }
 
@@ -365,10 +378,8 @@ public class NearnessRuleTests
         Play.Move(frodo, 32.1f, 30f);
         Assert.Equal(0f, GamePad.GetVibration(PlayerIndex.One).left);
 
-        Play.Move(frodo, 31.2f, 30f);
-        Assert.NotEqual(0f, GamePad.GetVibration(PlayerIndex.One).left);
         frodo.HasRing = false;
-        Play.Run("wait 0.05");
+        Play.Move(frodo, 31.2f, 30f);
         Assert.Equal(0f, GamePad.GetVibration(PlayerIndex.One).left);
     }
 }

@@ -22,7 +22,6 @@ namespace UnityEngine
     public class BoxCollider2D : Collider2D
     {
         [SerializeField] private Vector2 m_Size = new Vector2(1f, 1f);
-        [SerializeField] private Vector2 m_Offset;
 
         public Vector2 size
         {
@@ -30,15 +29,9 @@ namespace UnityEngine
             set { m_Size = value; }
         }
 
-        public Vector2 offset
-        {
-            get { return m_Offset; }
-            set { m_Offset = value; }
-        }
-
         public override Bounds bounds
         {
-            get { return new Bounds(transform.position + (Vector3)m_Offset, m_Size); }
+            get { return new Bounds(transform.position, m_Size); }
         }
     }
 

@@ -1,6 +1,6 @@
 // Stand-in for the XInputDotNetPure gamepad library (a device), written from what this project's
-// scripts call; it is not the library. GetState returns what the host last set for a pad, and the
-// host reads back the vibration the game asked for.
+// scripts call; it is not the library. GetState returns what the host last set for a pad, or a blank
+// state while it is unplugged, and the host reads back the vibration the game asked for.
 namespace XInputDotNetPure
 {
     public enum PlayerIndex
@@ -46,7 +46,8 @@ namespace XInputDotNetPure
     }
 
     /// <summary>
-    /// Four pads; an index outside them reads as unplugged and takes no vibration.
+    /// Four pads; an index outside them reads as unplugged and takes no vibration. An unplugged pad
+    /// reports nothing pressed and its sticks at rest.
     /// </summary>
     public static class GamePad
     {
@@ -55,7 +56,7 @@ namespace XInputDotNetPure
 
         public static GamePadState GetState(PlayerIndex i_Index)
         {
-            return IsPad(i_Index) ? s_States[(int)i_Index] : default(GamePadState);
+            return IsPad(i_Index) && s_States[(int)i_Index].IsConnected ? s_States[(int)i_Index] : default(GamePadState);
         }
 
         public static void SetVibration(PlayerIndex i_Index, float i_Left, float i_Right)
