@@ -87,6 +87,23 @@ public static class Play
         Run("wait 0.05");
     }
 
+    /// <summary>
+    /// Moves Nazgul 0 out of the crowd, then the first orcs, their wandering turned off, into its
+    /// reach one after another, in that order.
+    /// </summary>
+    public static Character[] OrcsInReach(GameController i_Controller, int i_Count)
+    {
+        Move(i_Controller.GetNazgulByIndex(0), 30f, 30f);
+        Character[] orcs = new Character[i_Count];
+        for (int i = 0; i < i_Count; ++i)
+        {
+            orcs[i] = i_Controller.GetOrcByIndex(i).GetComponent<Character>();
+            orcs[i].GetComponent<AIInputComponent>().inputEnabled = false;
+            Move(orcs[i], 30f, 30.2f);
+        }
+        return orcs;
+    }
+
     public static string Screen()
     {
         return Host.Run("show");

@@ -14,18 +14,13 @@ public class RoundRuleTests
         GameController controller = Play.ToPlay();
         List<GameControllerGameOverReason> raised = new List<GameControllerGameOverReason>();
         controller.onEndGameRequestedEvent += raised.Add;
-        Play.Move(controller.GetNazgulByIndex(0), 30f, 30f);
-        for (int i = 0; i < 6; ++i)
-        {
-            controller.GetOrcByIndex(i).GetComponent<AIInputComponent>().inputEnabled = false;
-            Play.Move(controller.GetOrcByIndex(i), 30f, 30.2f);
-        }
+        Character[] orcs = Play.OrcsInReach(controller, 6);
 
         for (int i = 0; i < 6; ++i)
         {
             Play.Run("wait 0.02", "press 0 A");
         }
-        Assert.True(controller.GetOrcByIndex(4).GetComponent<Character>().IsDead);
+        Assert.True(orcs[4].IsDead);
         Assert.Equal(new[] { GameControllerGameOverReason.NazgulFailed }, raised);
         Assert.Equal(0, controller.NazgulRemainingKills());
         Play.Run("wait 2.1");
@@ -85,15 +80,7 @@ public class HuntRuleTests
     [Fact]
     public void A_KillsTheEarliestCharacterStillInReach()
     {
-        GameController controller = Play.ToPlay();
-        Play.Move(controller.GetNazgulByIndex(0), 30f, 30f);
-        Character[] orcs = new Character[3];
-        for (int i = 0; i < orcs.Length; ++i)
-        {
-            orcs[i] = controller.GetOrcByIndex(i).GetComponent<Character>();
-            orcs[i].GetComponent<AIInputComponent>().inputEnabled = false;
-            Play.Move(orcs[i], 30f, 30.2f);
-        }
+        Character[] orcs = Play.OrcsInReach(Play.ToPlay(), 3);
         Play.Move(orcs[0], 40f, 30f);
 
         Play.Run("press 0 A");
