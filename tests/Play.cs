@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -30,15 +29,7 @@ public static class Play
 
     public static object Get(object i_Target, string i_Field)
     {
-        for (System.Type type = i_Target.GetType(); type != null; type = type.BaseType)
-        {
-            FieldInfo field = type.GetField(i_Field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (field != null)
-            {
-                return field.GetValue(i_Target);
-            }
-        }
-        throw new System.MissingFieldException(i_Field);
+        return Scenes.Field(i_Target, i_Field).GetValue(i_Target);
     }
 
     /// <summary>
