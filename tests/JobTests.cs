@@ -182,10 +182,7 @@ public class JobTests
     [Fact]
     public void Evilness_RisesNearTheFriendWithTheRingAndTheHudShowsBoth()
     {
-        GameController controller = Play.ToPlay();
-        Hobbit frodo = controller.GetHobbitByIndex(0);
-        Hobbit sam = controller.GetHobbitByIndex(1);
-        Play.Move(sam, 30f, 30f);
+        (Hobbit frodo, Hobbit sam) = Play.HobbitsApart();
         Play.Move(frodo, 31.2f, 30f);
         float evilness = frodo.Evilness;
 
@@ -224,12 +221,11 @@ public class JobTests
     [Fact]
     public void NearnessRumble_NazgulPadsRumbleAsTheHobbitsComeClose()
     {
-        GameController controller = Play.ToPlay();
-        Play.Move(controller.GetHobbitByIndex(1), 30f, 30f);
-        Play.Move(controller.GetHobbitByIndex(0), 31.2f, 30f);
+        (Hobbit frodo, Hobbit _) = Play.HobbitsApart();
+        Play.Move(frodo, 31.2f, 30f);
         Assert.Equal(0.512f, GamePad.GetVibration(PlayerIndex.One).left, 3);
 
-        controller.GetComponent<HobbitNearnessDetectionManager>().enabled = false;
+        Play.Find<HobbitNearnessDetectionManager>().enabled = false;
         Play.Run("wait 0.05");
         Assert.Equal(0f, GamePad.GetVibration(PlayerIndex.One).left);
     }

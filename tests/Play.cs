@@ -79,6 +79,16 @@ public static class Play
     }
 
     /// <summary>
+    /// Play has begun and Sam stands alone away from the crowd, at (30, 30): Frodo, then Sam.
+    /// </summary>
+    public static (Hobbit, Hobbit) HobbitsApart()
+    {
+        GameController controller = ToPlay();
+        Move(controller.GetHobbitByIndex(1), 30f, 30f);
+        return (controller.GetHobbitByIndex(0), controller.GetHobbitByIndex(1));
+    }
+
+    /// <summary>
     /// Moves Nazgul 0 out of the crowd, then the first orcs, their wandering turned off, into its
     /// reach one after another, in that order.
     /// </summary>

@@ -210,17 +210,10 @@ public class SelectionRuleTests
 /// </summary>
 public class RingPassRuleTests
 {
-    private static (Hobbit, Hobbit) Apart()
-    {
-        GameController controller = Play.ToPlay();
-        Play.Move(controller.GetHobbitByIndex(1), 30f, 30f);
-        return (controller.GetHobbitByIndex(0), controller.GetHobbitByIndex(1));
-    }
-
     [Fact]
     public void TheRing_DoesNotPassDuringTheCooldownNorStraightBack()
     {
-        (Hobbit frodo, Hobbit sam) = Apart();
+        (Hobbit frodo, Hobbit sam) = Play.HobbitsApart();
         Play.Move(frodo, 30.5f, 30f);
         Assert.True(frodo.HasRing);
 
@@ -237,7 +230,7 @@ public class RingPassRuleTests
     [Fact]
     public void TheRing_DoesNotPassToAHobbitThatHasOneOrIsDead()
     {
-        (Hobbit frodo, Hobbit sam) = Apart();
+        (Hobbit frodo, Hobbit sam) = Play.HobbitsApart();
         Play.Run("wait 2");
         sam.HasRing = true;
         Play.Move(frodo, 30.5f, 30f);
@@ -261,10 +254,7 @@ public class EvilnessRuleTests
     [Fact]
     public void Evilness_FollowsTheDistanceToTheFriendAndTheRing()
     {
-        GameController controller = Play.ToPlay();
-        Hobbit frodo = controller.GetHobbitByIndex(0);
-        Hobbit sam = controller.GetHobbitByIndex(1);
-        Play.Move(sam, 30f, 30f);
+        (Hobbit frodo, Hobbit sam) = Play.HobbitsApart();
         Play.Move(frodo, 31.2f, 30f);
         frodo.GetComponent<EvilnessComponent>().evilnessValue = 0.5f;
         sam.GetComponent<EvilnessComponent>().evilnessValue = 0.5f;
@@ -359,9 +349,7 @@ public class NearnessRuleTests
     [Fact]
     public void FarHobbitsOrNoBearer_GiveNoRumble()
     {
-        GameController controller = Play.ToPlay();
-        Hobbit frodo = controller.GetHobbitByIndex(0);
-        Play.Move(controller.GetHobbitByIndex(1), 30f, 30f);
+        (Hobbit frodo, Hobbit _) = Play.HobbitsApart();
         Play.Move(frodo, 32.1f, 30f);
         Assert.Equal(0f, GamePad.GetVibration(PlayerIndex.One).left);
 
