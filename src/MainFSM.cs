@@ -282,9 +282,11 @@ public class MainFSM : GameFSM<MainFSMState>
     IEnumerator BeginPlay_Enter()
     {
         HideAll();
-        // Hides the intro hobbits again, since the A skip comes here straight from IntroOne.
+        // Hides the intro hobbits and Nazgul again, since the A skip comes here straight from
+        // IntroOne.
         SetHobbitActive(m_HobbitFrodo, false);
         SetHobbitActive(m_HobbitSam, false);
+        SetNazgulActive(m_Nazgul, false);
         SetCameraMode(CameraMode.Main);
 
         yield return null;

@@ -118,11 +118,11 @@ public class Nazgul : MonoBehaviour
                     m_deathEvent(this, character.gameObject);
                 }
             }
-
-            // Removed whether killed now or already dead, so the next press moves on to the next
-            // entry.
-            CharacterMetCache.RemoveAt(0);
         }
+
+        // Removed whether killed now, already dead or destroyed, so the next press moves on to the
+        // next entry.
+        CharacterMetCache.RemoveAt(0);
     }
 
     private void PlaySfxKill()

@@ -88,6 +88,31 @@ public class HuntRuleTests
         Assert.True(orcs[1].IsDead);
         Assert.False(orcs[2].IsDead);
     }
+
+    [Fact]
+    public void A_PassesOverACharacterRemovedWhileInReach()
+    {
+        Character[] orcs = Play.OrcsInReach(Play.ToPlay(), 2);
+        Object.Destroy(orcs[0].gameObject);
+        Play.Run("wait 0.05", "press 0 A", "wait 0.05", "press 0 A");
+        Assert.True(orcs[1].IsDead);
+    }
+}
+
+/// <summary>
+/// What the A skip leaves of the intro.
+/// </summary>
+public class IntroRuleTests
+{
+    [Fact]
+    public void TheASkip_HidesTheIntroHobbitsAndNazgul()
+    {
+        Play.ToPlay();
+        MainFSM fsm = Play.Find<MainFSM>();
+        Assert.NotNull(Play.Find<UIPage_HUD>());
+        Assert.False(((Hobbit)Play.Get(fsm, "m_HobbitFrodo")).gameObject.activeSelf);
+        Assert.False(((Nazgul)Play.Get(fsm, "m_Nazgul")).gameObject.activeSelf);
+    }
 }
 
 /// <summary>
