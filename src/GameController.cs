@@ -392,7 +392,7 @@ public class GameController : MonoBehaviour
                     }
 
                     // Distance to Nazguls
-                    float minDistBetweenHobbitsOtherHobbits = float.MaxValue;
+                    float minDistBetweenHobbitAndNazguls = float.MaxValue;
                     for (int b = 0; b < m_Nazguls.Count; b++)
                     {
                         Nazgul otherNazgul = m_Nazguls[b];
@@ -403,15 +403,15 @@ public class GameController : MonoBehaviour
 
                         Vector2 dist = otherNazgul.transform.GetPositionXY() - spawnPoint;
                         float dist_magnitude = dist.magnitude;
-                        if (dist_magnitude < minDistBetweenHobbitsOtherHobbits)
+                        if (dist_magnitude < minDistBetweenHobbitAndNazguls)
                         {
-                            minDistBetweenHobbitsOtherHobbits = dist_magnitude;
+                            minDistBetweenHobbitAndNazguls = dist_magnitude;
                         }
                     }
 
                     // Check with settings
                     bool invalidHobbitDist = minDistBetweenHobbits < m_MinDistanceBetweenHobbit;
-                    bool invalidNazgulDist = minDistBetweenHobbitsOtherHobbits < m_MinHobbitNazgulDistance;
+                    bool invalidNazgulDist = minDistBetweenHobbitAndNazguls < m_MinHobbitNazgulDistance;
                     if (invalidHobbitDist || invalidNazgulDist)
                     {
                         foundSpawnPoint = true;

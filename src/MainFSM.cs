@@ -501,11 +501,11 @@ public class MainFSM : GameFSM<MainFSMState>
             }
         }
     }
-    private void SetAnimationTarget(Nazgul i_Hobbit, Vector3 i_Target)
+    private void SetAnimationTarget(Nazgul i_Nazgul, Vector3 i_Target)
     {
-        if (i_Hobbit != null)
+        if (i_Nazgul != null)
         {
-            AIInputComponent ai = i_Hobbit.GetComponent<AIInputComponent>();
+            AIInputComponent ai = i_Nazgul.GetComponent<AIInputComponent>();
             if (ai != null)
             {
                 ai.SetTarget(i_Target);

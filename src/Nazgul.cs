@@ -23,8 +23,8 @@ public class Nazgul : MonoBehaviour
 
     void Awake()
     {
-        Transform ringPassTrigger = transform.Find("Trigger");
-        m_TriggerCollider = ringPassTrigger != null ? ringPassTrigger.GetComponent<Collider2DHandle>() : null;
+        Transform trigger = transform.Find("Trigger");
+        m_TriggerCollider = trigger != null ? trigger.GetComponent<Collider2DHandle>() : null;
         m_InputComponent = GetComponent<PlayerInputComponent>();
 
         CharacterMetCache = new List<Character>();
