@@ -483,11 +483,7 @@ public class MainFSM : GameFSM<MainFSMState>
     {
         if (i_Hobbit != null)
         {
-            Hobbit hobbitController = i_Hobbit.GetComponent<Hobbit>();
-            if (hobbitController != null)
-            {
-                hobbitController.SetSkin(i_Skin);
-            }
+            i_Hobbit.SetSkin(i_Skin);
         }
     }
     private void SetAnimationTarget(Hobbit i_Hobbit, Transform i_Target)

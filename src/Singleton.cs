@@ -20,7 +20,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
                     // Nothing of type T exists in the scene, so a persistent host object named
                     // after T is created.
                     GameObject go = new GameObject();
-                    go.name = typeof(T).Name.ToString();
+                    go.name = typeof(T).Name;
                     DontDestroyOnLoad(go);
                     _Instance = go.AddComponent<T>();
                 }                                       

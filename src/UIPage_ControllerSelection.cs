@@ -114,10 +114,10 @@ public class UIPage_ControllerSelection : UIPage
 			{
 				// Start needs at least one left slot and both right slots filled. It is evaluated
 				// only when some player presses A.
-				m_PadsSelected = (m_AssignedPad[0] != -1 || m_AssignedPad[1] != -1) && (m_AssignedPad[2] != -1) && !(m_AssignedPad[3] == -1);
+				m_PadsSelected = (m_AssignedPad[0] != -1 || m_AssignedPad[1] != -1) && (m_AssignedPad[2] != -1) && (m_AssignedPad[3] != -1);
 			}
 		}
 
-		m_StartButton.gameObject.SetActive((m_AssignedPad[0] != -1 || m_AssignedPad[1] != -1) && (m_AssignedPad[2] != -1) && !(m_AssignedPad[3] == -1));
+		m_StartButton.gameObject.SetActive((m_AssignedPad[0] != -1 || m_AssignedPad[1] != -1) && (m_AssignedPad[2] != -1) && (m_AssignedPad[3] != -1));
 	}
 }
